@@ -8,6 +8,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using BaseClass;
 using BaseClass.Data;
+using Convert = System.Convert;
 
 
 
@@ -15,12 +16,11 @@ using BaseClass.Data;
 /// Callback page that answers query-string requests with plain text instead of rendering the form;
 /// login is not checked for it.
 /// </summary>
-public class Common_UserControls_ajaxCallback : ProjBasePage
+public partial class Common_UserControls_ajaxCallback : ProjBasePage
 {
     private string m_KeyType;
     private string m_KeyValue;
     private string m_KeySelect;
-    protected HtmlForm form1;
 
     private void GetRequestValue()
     {

@@ -17,12 +17,6 @@ public partial class Common_UserControls_btnCrystalReport : ProjBaseControlPage
     private string _sWindow;
     private SqlParams _SearchParam = new SqlParams();
 
-    protected void Page_Load(object sender, EventArgs e)
-    {
-        // Exposes the PDF flag to client script as the string "True" or "False".
-        btnCrystalReport.Attributes["crsOutPutPDF"] = _bOutPutPDF.ToString();
-    }
-
     /// <summary>
     /// 報表檔名
     /// </summary>
@@ -145,21 +139,5 @@ public partial class Common_UserControls_btnCrystalReport : ProjBaseControlPage
             ParamWindows += @"</script>";
         }
         hidParam.Value = ParamWindows;
-    }
-
-    /// <summary>
-    /// 設定Button的Script內容
-    /// </summary>
-    public string SetBtnCrystalReportScript()
-    {
-        string sResult = "";
-        // The script tag opened here is only returned and the button attribute is the real effect
-        // of this method.
-        sResult += string.Format(@"<script type='text/javascript'>");
-
-        // The click handler receives the hidden field's client ID so it can read the script built
-        // by CrsRedirect.
-        btnCrystalReport.Attributes["onclick"] = string.Format("DoCrystalReport(this.id, '{0}');", hidParam.ClientID);
-        return sResult;
     }
 }

@@ -4,7 +4,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Text;
 
-public partial class Common_UserControls_btnCrystalReport : System.Web.UI.UserControl
+public partial class Common_UserControls_btnCrystalReport : ProjBaseControlPage
 {
     /// <summary>
     /// 開啟何種檢視模式
@@ -82,12 +82,20 @@ public partial class Common_UserControls_btnCrystalReport : System.Web.UI.UserCo
             btnCrystalReport.Attributes["mode"] = _OpenMode.ToString();
             btnCrystalReport.Attributes["style"] = _Style;
         }
+        // Exposes the PDF flag to client script as the string "True" or "False".
+        btnCrystalReport.Attributes["crsOutPutPDF"] = _bOutPutPDF.ToString();
 
     }
 
 
-    protected string SetBtnCrystalReportScript()
+    /// <summary>
+    /// 設定Button的Script內容
+    /// </summary>
+    public string SetBtnCrystalReportScript()
     {
+        // The click handler receives the hidden field's client ID so it can read the script built
+        // by CrsRedirect.
+        btnCrystalReport.Attributes["onclick"] = string.Format("DoCrystalReport(this.id, '{0}');", hidParam.ClientID);
         ProjBasePage page = this.Page as ProjBasePage;
         StringBuilder sb = new StringBuilder(512);
         sb.AppendLine("<script type='text/javascript'>");

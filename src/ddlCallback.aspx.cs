@@ -59,7 +59,7 @@ public partial class Common_UserControls_ddlCallback : ProjBasePage
                 try
                 {
                     dt = GetPgmSource(sVal);                  
-                    string[] s=sVal.Split(Convert.ToChar(","),StringSplitOptions.None);
+                    string[] s=sVal.Split(new[] { Convert.ToChar(",") },StringSplitOptions.None);
 
                     #region UI顯示顏色用整結
                     _return = "<option style='background:#009933;color:#ffffff;' " + (sSelect == "" ? "selected='selected'" : "") + " value=''>請選擇...</option>";

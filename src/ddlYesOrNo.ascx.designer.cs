@@ -1,0 +1,3 @@
+public partial class Common_UserControls_ddlYesOrNo {
+    protected global::System.Web.UI.WebControls.DropDownList ddlControl;
+}

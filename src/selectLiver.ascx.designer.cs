@@ -1,0 +1,5 @@
+public partial class Common_UserControls_selectLiver {
+    protected global::System.Web.UI.WebControls.TextBox txtLiver;
+    
+    protected global::System.Web.UI.HtmlControls.HtmlImage imgBrowseLiver;
+}
