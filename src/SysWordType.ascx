@@ -1,3 +1,4 @@
 <%@ Control Language="C#" AutoEventWireup="true" CodeBehind="SysWordType.ascx.cs" Inherits="Common_UserControls_ddlWordType" %>
-<asp:DropDownList ID="ddlControl" runat="server">
-</asp:DropDownList>
+<%@ Register TagPrefix="proj" Namespace="ProjControls" Assembly="Enterprise" %>
+<proj:ProjDropDownList ID="ddlControl" runat="server">
+</proj:ProjDropDownList>

@@ -67,8 +67,7 @@ public partial class Common_UserControls_accrodionMenu : System.Web.UI.UserContr
                     {
                         p = new HtmlGenericControl();
                         p.TagName = "span";
-                        // A null child table means the query failed, but _sError is never set, so
-                        // this span is always empty.
+                        // A null child table means the query failed; _sError holds its message.
                         p.InnerText = _sError;
                         accordion1.add(dr["PGM_NAME"].ToString(), p);
                     }
@@ -142,8 +141,9 @@ public partial class Common_UserControls_accrodionMenu : System.Web.UI.UserContr
             }
             return dt;
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+            _sError = ex.Message;
             return null;
         }
 
@@ -188,8 +188,9 @@ public partial class Common_UserControls_accrodionMenu : System.Web.UI.UserContr
                     throw new Exception(db.Exception.Message);
             return dt;
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+            _sError = ex.Message;
             return null;
         }
     }

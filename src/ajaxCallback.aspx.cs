@@ -199,11 +199,11 @@ public partial class Common_UserControls_ajaxCallback : ProjBasePage
     }
 
     /// <summary>
-    /// Always returns an empty string, so every counter shows only its label.
+    /// Shows the eight-digit count it is given.
     /// </summary>
     protected string ShowCounter(string theValue)
     {
-        string strImg = "";
+        string strImg = theValue;
         return strImg;
     }
 }

@@ -204,8 +204,8 @@ public partial class Common_UserControls_selectFiles : ProjBaseControlPage
         {
             foreach (DataRow dr in recordset.Rows)
             {
-                // Index stays 0 for every file, so all spans share the id spanFiles0.
                 sResult += GetFileHtml(converObject.ConvertToString(dr["FS_OLD_FILENAME"]), converObject.ConvertToString(dr["FS_NEW_FILENAME"]), iIndexNo, eMode, converObject.ConvertToString(dr["FS_SN"]));
+                iIndexNo = iIndexNo + 1;
             }
         }
         return sResult;
@@ -222,12 +222,10 @@ public partial class Common_UserControls_selectFiles : ProjBaseControlPage
         string sResult = "";
         string sUrl = ResolveUrl(sFilepath);
         sResult = "<span id=spanFiles" + iIndexNo + " style='border: solid 1px #CCCCCC; background-color: #cccccc; padding: 2px; display: inline-block;zoom: 1;*display: inline;margin:1px;'>";
-        // IndexOf greater than 0 means a match at position 0 is ignored; the download link appears
-        // only when 附件 occurs later in KindType.
-        if (KindType.IndexOf("附件") > 0)   // 附件要下載
+        if (KindType.IndexOf("附件") >= 0)   // 附件要下載
             sResult += "<a  href='" + sUrl + "' target='_blank'>" + HttpUtility.HtmlEncode(sFilename) + "</a>";
 
-        // The same position rule applies, so a path starting with ".PDF" gets no preview link.
+        // IndexOf greater than 0 means a path starting with ".PDF" gets no preview link.
         if (sFilepath.ToUpper().IndexOf(".PDF") > 0)   // Viewer 只支援pdf要預覽
             sResult += "<a  href='../../Modules/Main/dwPDFViewer.aspx?FilePath=" + HttpUtility.UrlEncode(sUrl) + "&ReadOnly=Y' target='_blank'>" + HttpUtility.HtmlEncode(sFilename) + "</a>";
 
