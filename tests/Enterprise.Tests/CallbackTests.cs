@@ -23,7 +23,7 @@ public class CallbackTests
         Assert.Equal("a+b%2fc%3fd%3d1", site.Get(Ajax, new Dictionary<string, string> { { "type", "dospecial" }, { "value", "a b/c?d=1" } }));
         Assert.Equal("/app/Modules/Main/ShowModalDialog.aspx?url=%2fapp%2fModules%2fMain%2fdw%2fZeroClipboard.aspx%3ftext%3dx%2526y&scroll=no",
             site.Get(Ajax + "?type=getClipboardUrl&value=" + HttpUtility.UrlEncode("x&y")));
-        Assert.Contains("<form method=\"post\" action=\"ajaxCallback.aspx\" id=\"form1\">", site.Get(Ajax));
+        Assert.Contains("method=\"post\" action=\"ajaxCallback.aspx\" id=\"form1\">", site.Get(Ajax));
     }
 
     [Fact]

@@ -71,12 +71,12 @@ public class Site
     public string PostBack(string url, string html, IDictionary<string, string> changes, string button = "btnPostBack")
     {
         Dictionary<string, string> form = new Dictionary<string, string>();
-        foreach (Match input in Regex.Matches(html, "<input [^>]*>"))
+        foreach (Match input in Regex.Matches(html, Tag("input")))
         {
             Dictionary<string, string> a = Attributes(input.Value);
             string type = a.ContainsKey("type") ? a["type"] : "text";
             if (a.ContainsKey("name") && (type == "hidden" || type == "text" || a.ContainsKey("checked")))
-                form[a["name"]] = a.ContainsKey("value") ? a["value"] : "";
+                form[a["name"]] = a.ContainsKey("value") ? a["value"] : type == "text" || type == "hidden" ? "" : "on";
         }
         foreach (Match select in Regex.Matches(html, "<select ([^>]*)>(.*?)</select>", RegexOptions.Singleline))
         {
@@ -100,6 +100,12 @@ public class Site
     {
         string values = HttpUtility.HtmlDecode(Regex.Match(html, "<pre id=\"values\">(.*?)</pre>", RegexOptions.Singleline).Groups[1].Value);
         return values.Split('\n').Where(l => l.Contains("=")).ToDictionary(l => l.Substring(0, l.IndexOf('=')), l => l.Substring(l.IndexOf('=') + 1));
+    }
+
+    /// <summary>A pattern for a tag of that name whose quoted values may hold '&gt;'.</summary>
+    public static string Tag(string name, string start = " ")
+    {
+        return "<" + name + start + "(?:[^>\"]|\"[^\"]*\")*>";
     }
 
     public static Dictionary<string, string> Attributes(string tag)
