@@ -18,7 +18,9 @@ public class ControlTests
     [Fact]
     public void AccrodionMenu_OnePanePerRootTheGroupMaySee()
     {
-        string html = _site.Get(Example);
+        System.Net.Http.HttpResponseMessage response = _site.Send(Example);
+        Assert.Equal("text/html; charset=utf-8", response.Content.Headers.ContentType.ToString());
+        string html = response.Content.ReadAsStringAsync().Result;
 
         Assert.Matches("<table class=\"AccrodionTable\"><tr><td>\\s*<div id=\"[^\"]*divAccordion\"><h3>護理作業</h3><div class=\"Accrodion\"><ul class=\"tree\">"
             + "<li style=\"margin-left:16px;\"><a title=\"護理評估\" href=\"/app/Modules/Nis/NIS1001.aspx\" target=\"_top\">護理評估</a>"
