@@ -163,6 +163,7 @@ public partial class Common_UserControls_accrodionMenu : System.Web.UI.UserContr
         strSQL += " from SYS_PGM A";
         strSQL += " where PGM_SYSTYPE=?";
         strSQL += " and PGM_PARENT=?";
+        strSQL += " and PGM_ID<>PGM_PARENT";
         if (_sGroup != "administrator")
         {
             strSQL += " and PGM_KIND=1  ";

@@ -117,8 +117,8 @@ public partial class Common_UserControls_btnCrystalReport : ProjBaseControlPage
     {
         string ParamWindows = "";
         string sYM = DateTime.Now.ToString("yyyyMM");
-        // The PDF path sits under a yyyyMM folder for the current month, e.g. "202401\\name.PDF".
-        string sReportFile = sYM + "\\" + CrsReportFile + ".PDF";
+        // The PDF path sits under a yyyyMM folder for the current month, e.g. "202401/name.PDF".
+        string sReportFile = sYM + "/" + CrsReportFile + ".PDF";
 
         // A report path of "0" hands the report to the client-side ShowReport; any other value
         // opens the PDF directly in a new window.

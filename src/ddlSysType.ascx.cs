@@ -75,10 +75,11 @@ public partial class Common_UserControls_ddlSysType : System.Web.UI.UserControl
                     ddlControl.Items.Add(new ListItem(dr["text"].ToString(), dr["value"].ToString()));
                 }
                 // With one subsystem the blank plus that entry leave nothing to choose, so the
-                // list is locked.
+                // list is locked on that entry.
                 if (dt.Rows.Count == 1)
                 {
                     this._bEnable = false;
+                    _sSelect = dt.Rows[0]["value"].ToString();
                 }
             }
             else

@@ -76,8 +76,8 @@ public partial class Common_UserControls_selectFiles : ProjBaseControlPage
         imgBrowseFiles.Attributes["eMode"] = eMode;
         imgBrowseFiles.Attributes["Src"] = ProjSettings.ResoveURL("Images/Button/BApplyButton.gif", this.Page);
         imgBrowseFiles.Attributes["title"] = "檔案庫";
-        // The dialog URL is encoded and inserted without quotes as the first OpenWindow argument.
-        imgBrowseFiles.Attributes["onclick"] = string.Format("OpenWindow({0},{1},'{2}',{3},{4},{5});", HttpUtility.UrlEncode(ProjSettings.ResoveURL("Modules/Main/dwFileRegister.aspx?KeyType=" + KeyType + "&KeyValue=" + KeyValue + "&UpdateMode=Select", this.Page)), 700, "檔案庫", 0.5, 0.5, 0);
+        // The dialog URL is encoded and quoted as the first OpenWindow argument.
+        imgBrowseFiles.Attributes["onclick"] = string.Format("OpenWindow('{0}',{1},'{2}',{3},{4},{5});", HttpUtility.UrlEncode(ProjSettings.ResoveURL("Modules/Main/dwFileRegister.aspx?KeyType=" + KeyType + "&KeyValue=" + KeyValue + "&UpdateMode=Select", this.Page)), 700, "檔案庫", 0.5, 0.5, 0);
         imgBrowseFiles.Attributes["onmouseover"] = "this.style.borderColor = '#F7F7EF';";
         imgBrowseFiles.Attributes["onmouseout"] = "this.style.borderColor = 'white';";
 

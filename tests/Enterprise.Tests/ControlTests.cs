@@ -33,6 +33,20 @@ public class ControlTests
     }
 
     [Fact]
+    public void AccrodionMenu_RootThatIsItsOwnParent_ListsOnlyItsChildren()
+    {
+        Site.Query("update SYS_PGM set PGM_PARENT='NIS1000' where PGM_ID='NIS1000'");
+        try
+        {
+            Assert.Matches("<h3>護理作業</h3><div class=\"Accrodion\"><ul class=\"tree\"><li style=\"margin-left:16px;\"><a title=\"護理評估\"", _site.Get(Example));
+        }
+        finally
+        {
+            Site.Query("update SYS_PGM set PGM_PARENT='' where PGM_ID='NIS1000'");
+        }
+    }
+
+    [Fact]
     public void AccrodionMenu_FailedQuery_ShowsItsError()
     {
         Site.Query("alter table SYS_PGMGRP rename to SYS_PGMGRP_AWAY");
@@ -62,16 +76,18 @@ public class ControlTests
     }
 
     [Fact]
-    public void DdlSysType_OneSystem_IsLocked()
+    public void DdlSysType_OneSystem_IsLockedOnIt()
     {
-        Site.Query("delete from SYS_INI where INI_SYSTYPE='HRS'");
+        Site.Query("delete from SYS_INI where INI_SYSTYPE='NIS'");
         try
         {
-            Assert.Equal("disabled", Site.Attributes(Regex.Match(_site.Get(Example), Site.Tag("select", " name=\"ddlSysType1\\$ddlControl\"")).Value)["disabled"]);
+            string html = _site.Get(Example);
+            Assert.Equal("disabled", Site.Attributes(Regex.Match(html, Site.Tag("select", " name=\"ddlSysType1\\$ddlControl\"")).Value)["disabled"]);
+            Assert.Contains("<option selected=\"selected\" value=\"HRS\">人事管理系統</option>", html);
         }
         finally
         {
-            Site.Query("insert into SYS_INI values ('HRS', ?)", "人事管理系統");
+            Site.Query("insert into SYS_INI values ('NIS', ?)", "護理資訊系統");
         }
     }
 
@@ -145,7 +161,10 @@ public class ControlTests
     [Fact]
     public void SelectFiles_ListsTheKeysFilesWithDeleteButtons_NoneInViewMode()
     {
-        string files = FileList(_site.Get(Example));
+        string html = _site.Get(Example);
+        Assert.Equal("OpenWindow('%2fapp%2fModules%2fMain%2fdwFileRegister.aspx%3fKeyType%3d%e9%99%84%e4%bb%b6%26KeyValue%3dK001%26UpdateMode%3dSelect',700,'檔案庫',0.5,0.5,0);",
+            Site.Attributes(Regex.Match(html, "<img [^>]*id=\"selectFiles1_imgBrowseFiles\"[^>]*>").Value)["onclick"]);
+        string files = FileList(html);
         Assert.Contains("<span id=spanFiles1 ", files);
         Assert.Contains("DeleteFile('selectFiles1_divFileList','spanFiles2','selectFiles1_hidFileSn','2');", files);
         Assert.DoesNotContain("舊版.doc", files);
@@ -183,7 +202,7 @@ public class ControlTests
         string posted = _site.PostBack(Example, html, new Dictionary<string, string> { { "btnPostBack", null } }, "btnReport");
 
         Match hidParam = Regex.Match(posted, Site.Tag("input", " name=\"btnCrystalReport1\\$hidParam\""));
-        Assert.Matches("^<script language='javascript'>window.open\\('\\d{6}\\\\DeptList.PDF', 'DeptReport','height=600,width=800,[^']*'\\);</script>$",
+        Assert.Matches("^<script language='javascript'>window.open\\('\\d{6}/DeptList.PDF', 'DeptReport','height=600,width=800,[^']*'\\);</script>$",
             Site.Attributes(hidParam.Value)["value"]);
     }
 
