@@ -15,7 +15,7 @@ public partial class Common_UserControls_selectFiles : ProjBaseControlPage
 {
     private string eMode;
     private string eFileSn;
-    private string eKeyeType;
+    private string eKeyType;
     private string eKeyValue;
     private string eSelect;
 
@@ -42,8 +42,8 @@ public partial class Common_UserControls_selectFiles : ProjBaseControlPage
     /// </summary>
     public string KeyType
     {
-        get { return eKeyeType; }
-        set { eKeyeType = value; }
+        get { return eKeyType; }
+        set { eKeyType = value; }
     }
 
     /// <summary>
