@@ -68,17 +68,17 @@ public partial class Common_UserControls_ajaxCallback : ProjBasePage
                     // The counter case blocks the request, polling once a second until the total
                     // differs from the value read here, so a client sees a reply only after the
                     // total changes.
-                    string old = GetTotal("total").ToString().PadLeft(8, '0');
+                    string old = GetTotal("total").PadLeft(8, '0');
                     do
                     { System.Threading.Thread.Sleep(1000);/*等待一秒 */}
-                    while (old == GetTotal("total").ToString().PadLeft(8, '0'));
+                    while (old == GetTotal("total").PadLeft(8, '0'));
                     // Each count is zero-padded to eight digits before display, e.g. "37" becomes
                     // "00000037".
-                    sResult += "線上人數：" + ShowCounter(GetTotal("online").ToString().PadLeft(8, '0')) + "<br/>";
+                    sResult += "線上人數：" + ShowCounter(GetTotal("online").PadLeft(8, '0')) + "<br/>";
                     sResult += ",今日累計：" + ShowCounter(GetTotal("today").PadLeft(8, '0')) + "<br/>";
                     sResult += ",本週累計：" + ShowCounter(GetTotal("week").PadLeft(8, '0')) + "<br/>";
                     sResult += ",本月累計：" + ShowCounter(GetTotal("month").PadLeft(8, '0')) + "<br/>";
-                    sResult += ",開站至今：" + ShowCounter(GetTotal("total").ToString().PadLeft(8, '0')) + "<br/>";
+                    sResult += ",開站至今：" + ShowCounter(GetTotal("total").PadLeft(8, '0')) + "<br/>";
                 }
                 break;
             case "dospecial":
@@ -203,7 +203,6 @@ public partial class Common_UserControls_ajaxCallback : ProjBasePage
     /// </summary>
     protected string ShowCounter(string theValue)
     {
-        string strImg = theValue;
-        return strImg;
+        return theValue;
     }
 }

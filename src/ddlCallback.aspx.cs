@@ -59,7 +59,7 @@ public partial class Common_UserControls_ddlCallback : ProjBasePage
                 try
                 {
                     dt = GetPgmSource(sVal);                  
-                    string[] s=sVal.Split(new[] { Convert.ToChar(",") },StringSplitOptions.None);
+                    string[] s=sVal.Split(new[] { ',' },StringSplitOptions.None);
 
                     #region UI顯示顏色用整結
                     _return = "<option style='background:#009933;color:#ffffff;' " + (sSelect == "" ? "selected='selected'" : "") + " value=''>請選擇...</option>";
@@ -208,8 +208,7 @@ public partial class Common_UserControls_ddlCallback : ProjBasePage
             {
                 foreach (System.Data.DataRow row in dtSpecial.Rows)
                 {
-                    DataRowCollection dr = dt.Rows;
-                    dr.Add(new object[] { row["PGM_ID"].ToString(), BaseClass.Text.StrTo2Char(1) + "階─" + row["PGM_ID"].ToString() + " : " + row["PGM_NAME"].ToString(), "E" });
+                    dt.Rows.Add(new object[] { row["PGM_ID"].ToString(), BaseClass.Text.StrTo2Char(1) + "階─" + row["PGM_ID"].ToString() + " : " + row["PGM_NAME"].ToString(), "E" });
                 }
             }
         }
@@ -281,10 +280,7 @@ public partial class Common_UserControls_ddlCallback : ProjBasePage
         dt.Columns.Add("value");
         dt.Columns.Add("text");
         dt.Columns.Add("enabled");
-        {
-            DataRowCollection dr = dt.Rows;
-            dr.Add(new object[] { "title", "<標題>" });
-        }
+        dt.Rows.Add(new object[] { "title", "<標題>" });
 
         System.Data.DataTable dtTmp;
         BaseClass.Data.DBParams m_Param;

@@ -71,7 +71,6 @@ public partial class Common_UserControls_loginModule : ProjBasePage
     private string AjaxCallBack(string userId, string password, string sSelect)
     {
         string sReturnValue = "";
-        ProjBasePage objPage = this.Page as ProjBasePage;
 
         switch (SignOn(Text.SecureText(userId), Text.SecureText(password)))              // 先驗證帳號密碼
         {
@@ -82,8 +81,8 @@ public partial class Common_UserControls_loginModule : ProjBasePage
                 {
                     //密碼等於帳號，需提示使用者進行密碼更改
                     string sUrl = ProjSettings.ResoveURL(string.Format("Modules/Main/ShowModalDialog.aspx?url={0}",
-                        objPage.UrlEncode(ProjSettings.ResoveURL(string.Format("Modules/Main/dw/ChangePwd.aspx?st_no={0}",
-                        objPage.UrlEncode(Text.SecureText(userId))), this.Page))), this.Page); // 連結至開啟DIALOG開啟更改密碼的畫面
+                        UrlEncode(ProjSettings.ResoveURL(string.Format("Modules/Main/dw/ChangePwd.aspx?st_no={0}",
+                        UrlEncode(Text.SecureText(userId))), this.Page))), this.Page); // 連結至開啟DIALOG開啟更改密碼的畫面
                     sReturnValue = "changePWD," + sUrl;
                 }
                 // 得到系統有多套，而且沒有預設跳至哪個系統，故需自行選擇進入哪個系統
@@ -137,8 +136,6 @@ public partial class Common_UserControls_loginModule : ProjBasePage
     /// <returns>驗證成功回傳【true】，驗證失敗或資料庫驗證發生錯誤回傳【break】</returns>
     private string SignOn(string userId, string password)
     {
-        ProjBasePage objPage = this.Page as ProjBasePage;
-
         try
         {
             //-- 將帳號及密碼作一個Query
@@ -184,7 +181,7 @@ public partial class Common_UserControls_loginModule : ProjBasePage
         }
         catch (Exception ex)
         {
-            objPage.WriteErrorLog(ex);
+            WriteErrorLog(ex);
             return "break";
         }
     }
@@ -253,8 +250,6 @@ public partial class Common_UserControls_loginModule : ProjBasePage
     /// <param name="sSelect">系統啟始值</param>
     private void doLogIn(string userId, string code, string url, string sSelect)
     {
-        ProjBasePage objPage = this.Page as ProjBasePage;
-
         // 取得網頁要轉跳到哪裡 //
         string teleport = "";
         char[] separator = { '/' };
@@ -284,7 +279,7 @@ public partial class Common_UserControls_loginModule : ProjBasePage
         parameters.Add(new DBParam("@CF_RADOM", code));
         if (!oDB.Query(sSql, parameters.ToArray()))
         {
-            Response.Redirect(ProjSettings.ResoveURL("Modules/Main/Error.aspx?msg=", this.Page) + objPage.UrlEncode("驗證失敗<br/>請重新登入系統")); //-- 導向錯誤頁面
+            Response.Redirect(ProjSettings.ResoveURL("Modules/Main/Error.aspx?msg=", this.Page) + UrlEncode("驗證失敗<br/>請重新登入系統")); //-- 導向錯誤頁面
         }
 
         // 刪除授權碼 //
@@ -304,7 +299,7 @@ public partial class Common_UserControls_loginModule : ProjBasePage
                 Response.Redirect(teleport);
                 break;
             case "break":
-                Response.Redirect(ProjSettings.ResoveURL("Modules/Main/Error.aspx?msg=", this.Page) + objPage.UrlEncode(sError)); //-- 導向錯誤頁面
+                Response.Redirect(ProjSettings.ResoveURL("Modules/Main/Error.aspx?msg=", this.Page) + UrlEncode(sError)); //-- 導向錯誤頁面
                 break;
         }
     }
@@ -316,8 +311,6 @@ public partial class Common_UserControls_loginModule : ProjBasePage
     /// <returns>合法回傳【true】，不合法回傳【false】，資料庫驗證發生斷掉回傳【break】</returns>
     private string SignOn(string userId)
     {
-        ProjBasePage objPage = this.Page as ProjBasePage;
-
         try
         {
             //-- 將帳號作一個Query
@@ -343,7 +336,7 @@ public partial class Common_UserControls_loginModule : ProjBasePage
         }
         catch (Exception ex)
         {
-            objPage.WriteErrorLog(ex);
+            WriteErrorLog(ex);
             return "break";
         }
     }
